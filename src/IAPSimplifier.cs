@@ -97,3 +97,26 @@ public class IAPSimplifier : MonoBehaviour {
     }
 
 }
+
+public enum InAppItem
+{
+    Get50K,
+    RemoveAds,
+    RemoveTimer,
+    UnlockAllLevels,
+    UnlockLevelOffer,
+    UnlockAllTrucks,
+    UnlockTruckOffer,
+    UnlockCompleteGame,
+    UnlockGameOffer,
+    UnlockCustomization,
+    UnlockEngineUpdate,
+    UnlockAccessories
+}
+
+public enum BuyStatus
+{
+    DisableButton,
+    DisablePopup,
+    PurchasedState
+}

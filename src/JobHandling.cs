@@ -89,3 +89,13 @@ public class DeliveryItemsInfo
     /// </summary>
     public bool state; // item state if its already added or not
 }
+
+// 0 to 3 are loose loads, 4 is the container.
+public enum DeliveryItems
+{
+    Wood,
+    Pipes,
+    Bricks,
+    Boxes,
+    Container
+}

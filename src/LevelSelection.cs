@@ -246,3 +246,14 @@ public class LevelFrameUI
     public GameObject status;
     public GameObject[] stars;
 }
+
+[System.Serializable]
+public class LevelUI
+{
+    public GameObject level;
+    public GameObject rays;
+    public Image location_map;
+    public Vector3 frame_position;
+    public Sprite level_sprite;
+    public Sprite level_no_sprite;
+}

@@ -300,3 +300,12 @@ public class LightsHandling : MonoBehaviour {
     }
 
 }
+
+public enum LightType
+{
+    HeadLight,
+    BrakeLight,
+    ReverseLight,
+    LeftIndicator,
+    RightIndicator
+}

@@ -219,3 +219,23 @@ public class ModeHandling : MonoBehaviour
         }
     }
 }
+
+// Values match the order of weather_modes; 2 and 4 can be locked behind a video.
+public enum WeatherType
+{
+    Default = 0,
+    Day = 1,
+    Night = 2,
+    Dry = 3,
+    Rainy = 4
+}
+
+[System.Serializable]
+public class WeatherMode
+{
+    public WeatherType weather_type;
+    public Material[] materials;
+    public float light_intensity;
+    public bool apply_skybox;
+    public GameObject weather_particles;
+}

@@ -44,3 +44,10 @@ public class ParkingHandling : MonoBehaviour
 
     }
 }
+
+// Value + 1 is the map target sprite; 0 is the trailer's.
+public enum ParkingType
+{
+    EndMissionParking,
+    WorkShopParking
+}

@@ -410,3 +410,10 @@ public class StorePopUp
 
     public bool purchased;
 }
+
+public enum PopUpType
+{
+    UnlockGame,
+    UnlockLevels,
+    UnlockTrucks
+}

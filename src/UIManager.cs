@@ -615,3 +615,95 @@ public class UIManager : MonoBehaviour
         }
     }
 }
+
+public enum DialogueType
+{
+    MainMenu,
+    Setting,
+    Exit,
+    Pause,
+    LevelComplete,
+    GameComplete,
+    LevelFail,
+    RewardedVideo,
+    NotEnoughCash,
+    OutofFuel,
+    ModeVideoDialogue,
+    DeliveryTaskOption,
+    EngineStart,
+    GamePlayUI,
+    ParkingDialogue
+}
+
+public enum State
+{
+    dialogue_visible,
+    dialogue_invisible
+}
+
+public enum RewardedVideo
+{
+    None,
+    LevelUnlock,
+    StoreFreeCash,
+    FreeCash,
+    ExtraTime,
+    FuelRefill,
+    ModeUnlock
+}
+
+// Trailer is the trailer distance prompt, prompts[1].
+public enum PromotType
+{
+    MapTarget,
+    Trailer
+}
+
+public enum ButtonName
+{
+    LeftIndicator,
+    RightIndicator,
+    Indicator
+}
+
+[System.Serializable]
+public class Dialogues
+{
+    public DialogueType dialogue_name;
+    public GameObject dialogue;
+    public MusicSoundStates[] music_sound_states;
+}
+
+[System.Serializable]
+public class MusicSoundStates
+{
+    public State state;
+    public bool music_mute;
+    public bool sound_mute;
+}
+
+[System.Serializable]
+public class Prompt
+{
+    public PromotType prompt_type;
+    public GameObject ui_element;
+    public float active_time;
+}
+
+[System.Serializable]
+public class OnOffButton
+{
+    public ButtonName btn_name;
+    public Image img;
+    public Sprite pressed_sprite;
+    public Sprite unpressed_sprite;
+}
+
+[System.Serializable]
+public class MultipleStateButton
+{
+    public Image image;
+    public Sprite off_state_sprite;
+    public Sprite middle_state_sprite;
+    public Sprite on_state_sprite;
+}

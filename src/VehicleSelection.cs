@@ -879,3 +879,52 @@ public class VehicleSelection : MonoBehaviour
 
     #endregion
 }
+
+public enum ArithmeticOperators
+{
+    None,
+    Add,
+    Subtract
+}
+
+[System.Serializable]
+public class SelectionUI
+{
+    public Text total_earning;
+    public Text vehicle_price;
+    public Image vehicle_name;
+    public Image options_title;
+    public Image wheel_arrow;
+    public GameObject vehicle_lock;
+    public GameObject next_btn;
+    public GameObject item_buy_state;
+    public GameObject[] options;
+    public Sprite[] options_sprites;
+    public Sprite[] wheel_arrow_sprite;
+    public ButtonUI[] customization_buttons;
+    public ButtonUI[] engine_buttons;
+    public ButtonUI[] wheel_buttons;
+    public ButtonUI[] accessories_buttons;
+    public PropertiesUI[] propertiesUI;
+}
+
+[System.Serializable]
+public class ButtonUI
+{
+    public GameObject btn;
+    public GameObject press;
+    public GameObject installed_text;
+    public GameObject installed_btn;
+    public GameObject buy_btn;
+    public GameObject buy_text;
+    public Text price;
+}
+
+[System.Serializable]
+public class PropertiesUI
+{
+    public Image fill_bar;
+    public float fillbar_limit;
+    public float text_counter_limit;
+    public Text property_limit;
+}

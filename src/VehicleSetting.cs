@@ -64,12 +64,12 @@ public class VehicleSetting : MonoBehaviour
     }
 
     /// <summary>
-    /// A saved engine of -1 clamps to slot 0, the base engine. property[0].physics_value is used as
-    /// the engine's maxPower.
+    /// Engine slots sit one above the saved engine, as the garage saves them: a saved -1 reads slot
+    /// 0, the base engine. property[0].physics_value is used as the engine's maxPower.
     /// </summary>
     private void PowerSet()
     {
-        int engine_index=Vehicles.instance.CurrentEngine(Vehicles.instance.CurrentVehicle);
+        int engine_index=Vehicles.instance.CurrentEngine(Vehicles.instance.CurrentVehicle) + 1;
         if (engine_index<0)
         {
            engine_index = 0;
@@ -155,4 +155,11 @@ public class VehicleSetting : MonoBehaviour
     }
 
     #endregion
+}
+
+public enum InputType
+{
+    Buttons,
+    Steering,
+    Tilt
 }

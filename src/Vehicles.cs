@@ -270,3 +270,62 @@ public class Vehicles : MonoBehaviour
     }
     #endregion
 }
+
+// Engine properties shown as bars; property[0] is the power.
+public enum Properties
+{
+    Power,
+    Speed,
+    Torque
+}
+
+[System.Serializable]
+public class VehicleInfo
+{
+    public GameObject vehicle;
+    public Sprite name_sprite;
+    public int vehicle_price;
+    public Material body_material;
+    public VehicleLights[] vehicle_lights;
+    public Customization[] customizations;
+    public Engine[] engine;
+    public WheelRim[] wheels;
+    public Accessories[] accessories;
+}
+
+[System.Serializable]
+public class VehicleLights
+{
+    public LightType light_type;
+    public Renderer[] renderers;
+    public GameObject[] lights;
+}
+
+[System.Serializable]
+public class LightMaterials
+{
+    public LightType light_name;
+    public Material light_on_material;
+    public Material light_off_material;
+}
+
+[System.Serializable]
+public class Customization
+{
+    public Texture texture;
+    public int price;
+}
+
+[System.Serializable]
+public class Engine
+{
+    public PropertiesInfo[] property;
+    public int price;
+}
+
+[System.Serializable]
+public class Accessories
+{
+    public GameObject accessory;
+    public int price;
+}
