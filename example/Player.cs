@@ -43,6 +43,10 @@ public class Player
         {
             output.WriteLine("? " + e.Message);
         }
+        catch (TargetInvocationException e)
+        {
+            Host.Report(e.InnerException);
+        }
         Host.EndOfFrame();
     }
 

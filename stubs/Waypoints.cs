@@ -1,5 +1,6 @@
 // Stand-in for the outside waypoint movers and tween packages (not the packages themselves): a mover
 // is started, paused (for a time, or until resumed with 0) and resumed; no path is followed.
+using System.Collections;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -25,11 +26,18 @@ namespace SWS
         /// </summary>
         public void Pause(float seconds)
         {
+            StopAllCoroutines();
             tween.playing = false;
-            if (seconds > 0f) Invoke("Resume", seconds);
+            if (seconds > 0f) StartCoroutine(ResumeAfter(seconds));
         }
 
         public void Resume() { tween.playing = true; }
+
+        IEnumerator ResumeAfter(float seconds)
+        {
+            yield return new WaitForSeconds(seconds);
+            Resume();
+        }
     }
 
     public class navMove : MonoBehaviour
@@ -45,8 +53,15 @@ namespace SWS
         /// </summary>
         public void Pause(float seconds)
         {
+            StopAllCoroutines();
             moving = false;
-            if (seconds > 0f) Invoke("StartMove", seconds);
+            if (seconds > 0f) StartCoroutine(ResumeAfter(seconds));
+        }
+
+        IEnumerator ResumeAfter(float seconds)
+        {
+            yield return new WaitForSeconds(seconds);
+            StartMove();
         }
     }
 }

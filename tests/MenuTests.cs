@@ -182,6 +182,8 @@ public class MenuTests
 
         play.Do("call EventHandling VehicleSelection.BuyVehicle");
         Assert.True(Play.Active("Canvas/NotEnoughCash"));
+        play.Do("call EventHandling VehicleSelection.FreeCash", "wait 0.1");
+        Assert.Equal("1000", Play.Get<Text>("TotalEarning").text);
         DataStorage.instance.Cash = 20300;
         play.Do("call EventHandling VehicleSelection.ControlsHandling NotEnoughCash", "call EventHandling VehicleSelection.BuyVehicle");
         Assert.Equal("5300", Play.Get<Text>("TotalEarning").text);
@@ -232,6 +234,8 @@ public class MenuTests
         play.Do("call EventHandling VehicleSelection.OptionsSelect 0");
         Assert.Equal("Truck1Paint0", Vehicles.instance.vehicleInfos[1].body_material.mainTexture.name);
         Assert.Equal(0, Vehicles.instance.CurrentVehicle);
+        play.Do("call EventHandling VehicleSelection.ControlsHandling Back", "wait 0.1");
+        Assert.Equal(2, Host.LoadedLevel);
     }
 
     [Fact]
