@@ -296,4 +296,13 @@ public class MenuTests
         Assert.Equal(4, Host.LoadedLevel);
         Assert.Equal(0, Host.Errors);
     }
+
+    [Fact]
+    public void LevelSampleOfTheReadmeEndsOnLevelComplete()
+    {
+        Play play = new Play(File.ReadAllLines("../../../../example/level.txt"));
+        Assert.True(Play.Active("LevelComplete"));
+        Assert.Contains("DataStorage.Cash = 500", play.Output);
+        Assert.Equal(0, Host.Errors);
+    }
 }
