@@ -77,7 +77,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f, spatialBlend, minDistance = 1f, maxDistance = 500f;
-        public bool mute, loop;
+        public bool mute;
         public AudioRolloffMode rolloffMode;
 
         public bool isPlaying { get; private set; }
@@ -92,8 +92,6 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
     }
 
     public class Animation : Behaviour

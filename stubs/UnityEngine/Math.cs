@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z = 0f) { this.x = x; this.y = y; this.z = z; }
 
-        public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
