@@ -7,7 +7,7 @@ public class HrefManager : MonoBehaviour
 
 	public  List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails> ();
 
-	void Start () 
+	void OnEnable () 
 	{
 		GetComponent<UnityEngine.UI.Extensions.TextPic> ().onHrefClick.AddListener (OnHrefClick);
 	}

@@ -201,11 +201,11 @@ public class LevelSelection : MonoBehaviour {
             frame_ui.rewarded_video.SetActive(false);
             frame_ui.status.SetActive(true);
 
+            LevelsUpdate();
+
             // Assumes the unlocked index exists in levels.
             levels[level_range].rays.SetActive(true);
             rays = levels[level_range].rays.transform;
-
-            LevelsUpdate();
 
             rewarded_video = RewardedVideo.None;
             PluginsInitialization.isRewarded = true;

@@ -46,6 +46,8 @@ namespace SWS
         public bool moveToPath;
         public bool moving;
 
+        void Start() { StartMove(); }
+
         public void StartMove() { moving = true; }
 
         /// <summary>

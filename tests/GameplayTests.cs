@@ -265,6 +265,7 @@ public class GameplayTests
         Assert.Equal(2, cars.Count(c => c.activeSelf));
         GameObject car = cars.First(c => c.activeSelf);
         navMove move = car.GetComponent<navMove>();
+        Assert.True(move.moving);
 
         play.Do(Ui + "ControlsHandling Pause");
         Assert.All(cars, c => Assert.Equal(0f, c.GetComponent<NavMeshAgent>().speed));

@@ -163,6 +163,7 @@ public class MenuTests
         play.Do("call EventHandling LevelSelection.LevelSelect", "wait 0.1");
         Assert.Equal(1, DataStorage.instance.LevelRange);
         Assert.Equal("UnlockedLocation", Play.Get<Image>("Level1/Location").sprite.name);
+        Assert.True(Play.Active("Level1/Rays"));
 
         play.Do("call EventHandling LevelSelection.LevelSelect", "wait 0.1");
         Assert.Equal(1, LevelSelection.current_level);
@@ -285,8 +286,10 @@ public class MenuTests
 
         Play.Get<UnityEngine.UI.Extensions.TextPic>("Credits").onHrefClick.Invoke("Privacy");
         Play.Get<UnityEngine.UI.Extensions.TextPic>("Credits").onHrefClick.Invoke("Unknown");
-        Assert.Contains("Open URL https://example.com/privacy", play.Output);
         Assert.Single(play.Output.Split('\n'), line => line.StartsWith("Open URL https://example.com/privacy"));
+        play.Do("call EventHandling MainMenu.ControlsHandling Setting", "call EventHandling MainMenu.ControlsHandling SettingClose",
+            "call Credits TextPic.onHrefClick.Invoke Privacy");
+        Assert.Equal(2, play.Output.Split('\n').Count(line => line.StartsWith("Open URL https://example.com/privacy")));
     }
 
     [Fact]
