@@ -122,10 +122,10 @@ static partial class Scenes
         for (int zone = 0; zone < 2; zone++)
         {
             TrafficPathsHandling paths = Build.Obj("TrafficZone" + zone, canvas, true, typeof(Collider), typeof(TrafficPathsHandling)).GetComponent<TrafficPathsHandling>();
-            paths.traffic = Build.Obj("Traffic", paths.gameObject);
+            paths.traffic = Build.Obj("Traffic", paths.gameObject, new Vector3(100f * zone, 0f, 200f));
             for (int i = 0; i < 4; i++)
             {
-                Build.Obj("Car" + i, paths.traffic, new Vector3(100f * zone + 10f * i, 0f, 200f), typeof(navMove), typeof(NavMeshAgent), typeof(AudioSource), typeof(Collider), typeof(TrafficStop)).tag = "Traffic";
+                Build.Obj("Car" + i, paths.traffic, new Vector3(10f * i, 0f, 0f), typeof(navMove), typeof(NavMeshAgent), typeof(AudioSource), typeof(Collider), typeof(TrafficStop)).tag = "Traffic";
             }
         }
 

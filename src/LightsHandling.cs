@@ -155,12 +155,13 @@ public class LightsHandling : MonoBehaviour {
 
     void CurrentIndicatorTask(ref bool current_indicator, ref Coroutine coroutine, string f_name)
     {
-        // Toggles the indicator; on turning on, the blink coroutine starts, and turning off lets
-        // the running one stop at its next tick.
+        // Toggles the indicator; on turning on, any earlier blink still waiting is stopped and a
+        // new one starts, and turning off lets the running one stop at its next tick.
         current_indicator = !current_indicator;
 
         if(current_indicator)
         {
+            if(coroutine != null) StopCoroutine(coroutine);
             coroutine = StartCoroutine(f_name);
         }
     }

@@ -21,10 +21,8 @@ public class ParkingHandling : MonoBehaviour
         // yaw within ±angle of this zone and of the trailer.
         if(other.name == "Parking" && GamePlayInfo.instance.truck_vehicle_controller.Speed <= speed && 
         GamePlayInfo.instance.truck_vehicle_controller.Speed >= -speed && 
-        (this.transform.eulerAngles.y + angle >= other.transform.eulerAngles.y) && 
-        (this.transform.eulerAngles.y - angle <= other.transform.eulerAngles.y) &&
-        (other.transform.eulerAngles.y + angle >= GamePlayInfo.instance.trailer.transform.eulerAngles.y) && 
-        (other.transform.eulerAngles.y - angle <= GamePlayInfo.instance.trailer.transform.eulerAngles.y))
+        (Mathf.Abs(Mathf.DeltaAngle(this.transform.eulerAngles.y, other.transform.eulerAngles.y)) <= angle) &&
+        (Mathf.Abs(Mathf.DeltaAngle(other.transform.eulerAngles.y, GamePlayInfo.instance.trailer.transform.eulerAngles.y)) <= angle))
         {
             if(parking_type == ParkingType.EndMissionParking){
                 
@@ -36,9 +34,10 @@ public class ParkingHandling : MonoBehaviour
                 GamePlayInfo.instance.ui_manager.Dialogue(DialogueType.GamePlayUI, false);
                 GamePlayInfo.instance.camera_control.workshopView();
             }
-            // The minimap marker is destroyed before the parent, so the zone cannot fire again on
-            // the next physics step.
+            // The parent is switched off at once, as Destroy waits for the frame's end, so the zone
+            // cannot fire again on the next physics step.
             this.transform.parent.GetComponentInChildren<bl_MiniMapItem>().DestroyItem(true);
+            this.transform.parent.gameObject.SetActive(false);
             Destroy(this.transform.parent.gameObject);
         }
 

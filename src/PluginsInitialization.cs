@@ -26,6 +26,11 @@ public class PluginsInitialization : MonoBehaviour
         ConsoliAds.onConsoliAdsInitializationSuccess += onConsoliAdsInitialization;
     }
 
+    private void OnDestroy()
+    {
+        ConsoliAds.onConsoliAdsInitializationSuccess -= onConsoliAdsInitialization;
+    }
+
     private void onConsoliAdsInitialization()
     {
         isPluginInitialized = true;

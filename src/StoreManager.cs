@@ -29,6 +29,7 @@ public class StoreManager : MonoBehaviour
             Debug.Log("Destroy duplicate instance");
 
             Destroy(gameObject);
+            return;
         }
         instance = this;
 
@@ -63,11 +64,13 @@ public class StoreManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Closing leaves index at -1, so every batch is hidden; opening shows only batch 0.
+    /// Closing leaves index at -1, so every batch is hidden; opening shows only batch 0. Either way
+    /// an unpaid free-cash request is dropped, so another screen's video does not pay here.
     /// </summary>
     public void StoreDialogue(bool value)
     {
         store_dialogue.SetActive(value);
+        rewarded_video = RewardedVideo.None;
 
         int index = -1;
 

@@ -23,7 +23,7 @@ public class TrafficStop : MonoBehaviour
 	{
 		if (this.first_time)
 		{
-			base.transform.localPosition = new Vector3(this.starting_pos.x, this.starting_pos.y, this.starting_pos.z);
+			base.transform.position = new Vector3(this.starting_pos.x, this.starting_pos.y, this.starting_pos.z);
 			base.transform.rotation = this.starting_rot;
 			// A car that would reappear within 14 units of the truck is turned off again instead
 			// of spawning on top of it.

@@ -303,9 +303,9 @@ public class UIManager : MonoBehaviour
             {
                 if (value && prompts[index].active_time > 0f)
                 {
-                    // Each show starts its own timer, so showing a prompt again before it expires
-                    // lets the earlier timer hide it early.
-                    StartCoroutine(WaitForDelay(prompts[index].active_time, type, false));
+                    // Showing a prompt again stops its earlier timer, so it stays its full time.
+                    if (prompts[index].timer != null) StopCoroutine(prompts[index].timer);
+                    prompts[index].timer = StartCoroutine(WaitForDelay(prompts[index].active_time, type, false));
                 }
                 prompts[index].ui_element.SetActive(value);
                 return;
@@ -688,6 +688,7 @@ public class Prompt
     public PromotType prompt_type;
     public GameObject ui_element;
     public float active_time;
+    public Coroutine timer;
 }
 
 [System.Serializable]

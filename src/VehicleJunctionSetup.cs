@@ -27,7 +27,7 @@ public class VehicleJunctionSetup : MonoBehaviour
                 // so front_dummy_truck must line up with Vehicles.vehicleInfos and each vehicle
                 // needs at least 7 customizations.
                 count = Random.Range(0, front_dummy_truck.Length);
-                GameObject dummy_truck = Instantiate(front_dummy_truck[count], front_part_position[index].transform.position, front_part_position[index].transform.localRotation);
+                GameObject dummy_truck = Instantiate(front_dummy_truck[count], front_part_position[index].transform.position, front_part_position[index].transform.rotation);
 
                 // A fresh material per truck, so the random paint does not change the shared
                 // prefab material.
@@ -48,7 +48,7 @@ public class VehicleJunctionSetup : MonoBehaviour
             if (count == 1)
             {
                 count = Random.Range(0, back_dummy_part.Length);
-                GameObject dummy_part = Instantiate(back_dummy_part[count], back_part_position[index].transform.position, back_part_position[index].transform.localRotation);
+                GameObject dummy_part = Instantiate(back_dummy_part[count], back_part_position[index].transform.position, back_part_position[index].transform.rotation);
 
                 dummy_part.layer = 19;
             }

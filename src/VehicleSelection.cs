@@ -753,6 +753,7 @@ public class VehicleSelection : MonoBehaviour
                 active = false;
             }
             selectionUI.accessories_buttons[i].installed_btn.SetActive(false);
+            accessories_values[i] = false;
             Vehicles.instance.vehicleInfos[current_vehicle].accessories[i].accessory.SetActive(active);
             selectionUI.accessories_buttons[i].press.SetActive(active);
             selectionUI.accessories_buttons[i].buy_btn.SetActive(false);

@@ -178,6 +178,8 @@ public class GameplayTests
         Assert.Equal("ParkingTaken", dock.material.name);
         play.Do("exit Level0/Dock Truck0");
         Assert.Equal("ParkingFree", dock.material.name);
+        // Two physics steps in one frame: the zone fires once.
+        Host.Send(Play.Find("Level0/Dock/Zone"), "OnTriggerStay", Play.Get<Collider>("Trailer/Parking"));
         play.Do("stay Level0/Dock/Zone Parking");
         Assert.True(Play.Active("LevelComplete") && Play.Active("GameOverView"));
         Assert.Equal("500", Play.Get<Text>("Reward").text);
@@ -323,12 +325,14 @@ public class GameplayTests
 public class GameplayRuleTests
 {
     [Fact]
-    public void ParkingRefusedTooFastOrAtAWrongAngle()
+    public void ParkingRefusedTooFastOrAtAWrongAngleAndTakenAcrossNorth()
     {
         Play play = GameplayTests.Couple().Do("set Truck0 VehicleController.Speed 3", "stay Level0/Workshop/Zone Parking");
         Assert.True(Play.Active("Level0/Workshop") && Play.Active("GamePlayUI"));
         play.Do("set Truck0 VehicleController.Speed 0", "set Trailer Transform.eulerAngles 0,45,0", "stay Level0/Workshop/Zone Parking");
         Assert.True(Play.Active("Level0/Workshop") && Play.Active("GamePlayUI"));
+        play.Do("set Trailer Transform.eulerAngles 0,358,0", "stay Level0/Workshop/Zone Parking");
+        Assert.Null(Play.Find("Level0/Workshop"));
         Assert.Equal(0, Host.Errors);
     }
 
@@ -375,6 +379,7 @@ public class GameplayRuleTests
         Assert.All(cars, car => Assert.True(car.activeSelf));
         play.Do("set Truck0 Transform.position 10,0,200", "exit TrafficZone0 Truck0", "enter TrafficZone0 Truck0");
         Assert.All(cars.Take(3), car => Assert.False(car.activeSelf));
+        Assert.Equal(new Vector3(30f, 0f, 200f), cars[3].transform.position);
         Assert.Equal(0, Host.Errors);
     }
 }

@@ -103,6 +103,10 @@ public class MenuTests
 
         play.Do("call Store(Clone) StoreManager.StoreDialogue false");
         Assert.False(Play.Active("StoreDialogue"));
+        StoreManager store = StoreManager.instance;
+        Object.Instantiate(store.gameObject);
+        play.Do("wait 0.1");
+        Assert.Same(store, StoreManager.instance);
         Assert.Equal(0, Host.Errors);
     }
 
@@ -246,6 +250,10 @@ public class MenuTests
         Assert.True(PluginsInitialization.isRewarded);
         Assert.Equal(0, DataStorage.instance.Cash);
 
+        // The store's video cannot be shown before the ad plugin is ready.
+        PluginsInitialization.isPluginInitialized = false;
+        play.Do("call EventHandling MainMenu.ControlsHandling Store", "call Store(Clone) StoreManager.showRewardedVideo", "call Store(Clone) StoreManager.StoreDialogue false");
+        PluginsInitialization.isPluginInitialized = true;
         play.Do("call EventHandling MainMenu.ControlsHandling Play", "wait 0.1", "call EventHandling LevelSelection.OpenLevelDetails 1",
             "call EventHandling LevelSelection.LevelSelect", "wait 0.1");
         Assert.Equal(1, DataStorage.instance.LevelRange);

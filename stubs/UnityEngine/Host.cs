@@ -343,10 +343,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A message to every behaviour on the object, as the physics sends OnTriggerEnter.
+        /// A message to every behaviour on the object, as the physics sends OnTriggerEnter; an
+        /// inactive object gets none.
         /// </summary>
         public static void Send(GameObject target, string method_name, params object[] args)
         {
+            if (!target.activeInHierarchy) return;
             foreach (MonoBehaviour behaviour in target.components.OfType<MonoBehaviour>().ToArray()) Call(behaviour, method_name, args);
         }
 

@@ -148,6 +148,13 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public static float Abs(float f) { return Math.Abs(f); }
+
+        /// <summary>
+        /// The shortest turn from current to target, from -180 to 180 degrees.
+        /// </summary>
+        public static float DeltaAngle(float current, float target) { return ((target - current) % 360f + 540f) % 360f - 180f; }
+
         public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
