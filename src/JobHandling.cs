@@ -23,23 +23,23 @@ public class JobHandling : MonoBehaviour {
         // items (state true) exist than the limit, this never ends.
         while (limit < delivery_tasks[LevelSelection.current_level].max_option_limit)
         {
-            int count = Random.Range(0, max_delivery_items);
+            int item = Random.Range(0, max_delivery_items);
 
             // Acts as an if: clearing state makes the loop run once, and a used item is skipped on
             // later draws.
-            while (delivery_tasks[LevelSelection.current_level].item_info[count].state)
+            while (delivery_tasks[LevelSelection.current_level].item_info[item].state)
             {
-                delivery_tasks[LevelSelection.current_level].item_info[count].state = false;
+                delivery_tasks[LevelSelection.current_level].item_info[item].state = false;
 
                 buttons[limit].gameObject.SetActive(true);
 
-                buttons[limit].transform.GetComponent<Image>().sprite = button_unpress_sprites[count];
+                buttons[limit].transform.GetComponent<Image>().sprite = button_unpress_sprites[item];
 
                 Button btn = buttons[limit];
 
                 // The item index goes in the button name so the listener reads the value it was
                 // given.
-                btn.name = count.ToString(); // setting the value in the name
+                btn.name = item.ToString(); // setting the value in the name
 
                 btn.onClick.AddListener(() => {
 

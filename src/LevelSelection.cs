@@ -17,7 +17,7 @@ public class LevelSelection : MonoBehaviour {
     /// </summary>
     public static int current_level;
     int level_range;
-    int temp_level;
+    int selected_level;
 
     /// <summary>
     /// Rays of the currently selected level, spun in Update; null when none is shown.
@@ -47,7 +47,7 @@ public class LevelSelection : MonoBehaviour {
     {
         level_range = DataStorage.instance.LevelRange;
 
-        temp_level = level_range;
+        selected_level = level_range;
 
         for(int i = 0; i < levels.Length;i++)
         {
@@ -107,7 +107,7 @@ public class LevelSelection : MonoBehaviour {
         frame_ui.locked.SetActive(false);
         frame_ui.status.SetActive(false);
 
-        temp_level = value;
+        selected_level = value;
         frame.SetActive(true);
 
         frame.transform.localPosition = new Vector3(levels[value].frame_position.x, levels[value].frame_position.y, levels[value].frame_position.z);
@@ -116,19 +116,19 @@ public class LevelSelection : MonoBehaviour {
         frame_ui.level_image.sprite = levels[value].level_sprite;
         frame_ui.level_no_image.sprite = levels[value].level_no_sprite;
 
-        float temp_time = DataStorage.instance.BestTime(value);
+        float best_time = DataStorage.instance.BestTime(value);
 
         // Formats seconds as mm:ss, e.g. 125 becomes 02:05.
-        frame_ui.time.text = string.Format("{0:00}:{1:00}", (int)temp_time / 60, (int)temp_time % 60);
+        frame_ui.time.text = string.Format("{0:00}:{1:00}", (int)best_time / 60, (int)best_time % 60);
 
-        if(temp_level <= level_range)
+        if(selected_level <= level_range)
         {
             levels[value].rays.SetActive(true);
             rays = levels[value].rays.transform;
             frame_ui.status.SetActive(true);
         }
 
-        else if(temp_level == level_range + 1)
+        else if(selected_level == level_range + 1)
         {
             frame_ui.rewarded_video.SetActive(true);
         }
@@ -161,14 +161,14 @@ public class LevelSelection : MonoBehaviour {
     public void LevelSelect()
     {
         SoundManager.instance.ButtonClickSound();
-        if (temp_level <= level_range)
+        if (selected_level <= level_range)
         {
-            current_level = temp_level;
+            current_level = selected_level;
             // Gameplay must be the next scene in the build order.
             Application.LoadLevel(Application.loadedLevel + 1);
         }
 
-        else if(temp_level == level_range + 1)
+        else if(selected_level == level_range + 1)
         {
             ShowRewardedVideo();
         }

@@ -166,11 +166,11 @@ public class LightsHandling : MonoBehaviour {
         }
     }
 
-    void DisableOtherindicator(ref bool temp, ref Coroutine coroutine)
+    void DisableOtherindicator(ref bool indicator, ref Coroutine coroutine)
     {
-        if(temp)
+        if(indicator)
         {
-            temp = false;
+            indicator = false;
             // coroutine must hold the running blink, or StopCoroutine fails.
             StopCoroutine(coroutine);
         }

@@ -84,7 +84,7 @@ public class ModeHandling : MonoBehaviour
         {
             if(type == weather_modes[i].weather_type)
             {
-                int random = 0;
+                int material_index = 0;
                 int index = 0;
 
                 // Day and Night use their own entry; other types reuse the last applied sky once a
@@ -112,20 +112,20 @@ public class ModeHandling : MonoBehaviour
                 // entry needs at least two materials.
                 if (rain_particles_state && skybox_lock)
                 {
-                    random = 1;
+                    material_index = 1;
                 }
 
                 else if (!rain_particles_state && skybox_lock)
                 {
-                    random = 0;
+                    material_index = 0;
                 }           
 
                 else
                 {
-                    random = Random.Range(0, weather_modes[index].materials.Length);
+                    material_index = Random.Range(0, weather_modes[index].materials.Length);
                 }
 
-                RenderSettings.skybox = weather_modes[index].materials[random];  
+                RenderSettings.skybox = weather_modes[index].materials[material_index];  
                 directional_light.intensity = weather_modes[index].light_intensity;
 
                 if(skybox_lock && weather_modes[index].apply_skybox)

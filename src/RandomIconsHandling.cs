@@ -80,28 +80,28 @@ public class RandomIconsHandling : MonoBehaviour {
     /// </summary>
     public int DuplicationCheck(int index)//check duplication icons
     {
-        bool rand = true;
-        int r = 0;
-        if (index == 0) r = Random.Range(0, icons_count);//get random index
-        while (rand && index > 0)
+        bool searching = true;
+        int icon_index = 0;
+        if (index == 0) icon_index = Random.Range(0, icons_count);//get random index
+        while (searching && index > 0)
         {
-            r = Random.Range(0, icons_count);
+            icon_index = Random.Range(0, icons_count);
             int i = index - 1;
             for (; i >= 0; i--)
             {
-                if(r == link_index[i])
+                if(icon_index == link_index[i])
                 {
                     i = -1;
                 }
             }
 
             // A match sets i to -1 and the loop's i-- turns it into -2, so -1 here means no
-            // earlier slot holds r.
+            // earlier slot holds icon_index.
             if (i == -1)
-                rand = false;
+                searching = false;
         }
         
-        return r;
+        return icon_index;
     }
 
     public void GameLinks(int index)//when click the game icons

@@ -68,12 +68,12 @@ public class TimeSystem : MonoBehaviour {
 
     }
 
-    public void ResetTime(float t)
+    public void ResetTime(float seconds)
     {
-        time = t;
+        time = seconds;
 
         // total_time adds up all the time granted, so GameOverTime can subtract what is left.
-        total_time += t;
+        total_time += seconds;
     }
 
     public void GameOverTime()

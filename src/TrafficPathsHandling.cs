@@ -13,12 +13,12 @@ public class TrafficPathsHandling : MonoBehaviour
 		this.traffic.SetActive(false);
 		for (int i = 0; i < this.traffic.transform.childCount; i++)
 		{
-			AudioSource component = this.traffic.transform.GetChild(i).GetComponent<AudioSource>();
-			component.volume = 0.3f;
-			component.rolloffMode = AudioRolloffMode.Linear;
-			component.spatialBlend = 1f;
-			component.minDistance = 5f;
-			component.maxDistance = 20f;
+			AudioSource audio_source = this.traffic.transform.GetChild(i).GetComponent<AudioSource>();
+			audio_source.volume = 0.3f;
+			audio_source.rolloffMode = AudioRolloffMode.Linear;
+			audio_source.spatialBlend = 1f;
+			audio_source.minDistance = 5f;
+			audio_source.maxDistance = 20f;
 		}
 		// Overrides the 0.3 set above with the sound setting, so a lower setting takes effect from
 		// the start.

@@ -27,10 +27,10 @@ public class TrafficStop : MonoBehaviour
 			base.transform.rotation = this.starting_rot;
 			// A car that would reappear within 14 units of the truck is turned off again instead
 			// of spawning on top of it.
-			float num = Vector3.Distance(GamePlayInfo.instance.truck.transform.position, base.transform.position);
-			if (num < 14f)
+			float distance = Vector3.Distance(GamePlayInfo.instance.truck.transform.position, base.transform.position);
+			if (distance < 14f)
 			{
-				Debug.Log(num);
+				Debug.Log(distance);
 				base.gameObject.SetActive(false);
 				return;
 			}

@@ -450,9 +450,9 @@ public class UIManager : MonoBehaviour
     /// Relies on prompts[1] being the trailer prompt, with a Text on it and two fill Images as its
     /// first two children.
     /// </summary>
-    public void AttachTrailer(float percent, int digit)
+    public void AttachTrailer(float percent, int distance)
     {
-        prompts[1].ui_element.GetComponent<Text>().text = digit + "m";
+        prompts[1].ui_element.GetComponent<Text>().text = distance + "m";
         prompts[1].ui_element.transform.GetChild(0).GetComponent<Image>().fillAmount = percent;
         prompts[1].ui_element.transform.GetChild(1).GetComponent<Image>().fillAmount = percent;
     }

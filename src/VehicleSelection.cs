@@ -177,14 +177,14 @@ public class VehicleSelection : MonoBehaviour
     /// So a saved -1 reads slot 0 and a saved 0 reads slot 1. propertiesUI needs at least
     /// property.Length entries.
     /// </summary>
-    private void VehicleEngineProperties(int temp)
+    private void VehicleEngineProperties(int engine_index)
     {
-        temp++; // True value Where the Index start with -1 [Current Engine Index]
+        engine_index++; // True value Where the Index start with -1 [Current Engine Index]
         // Engine Info Update
-        for (int i = 0; i < Vehicles.instance.vehicleInfos[current_vehicle].engine[temp].property.Length; i++)
+        for (int i = 0; i < Vehicles.instance.vehicleInfos[current_vehicle].engine[engine_index].property.Length; i++)
         {
             // Property Index
-            selectionUI.propertiesUI[i].fillbar_limit = Vehicles.instance.vehicleInfos[current_vehicle].engine[temp].property[i].limit;
+            selectionUI.propertiesUI[i].fillbar_limit = Vehicles.instance.vehicleInfos[current_vehicle].engine[engine_index].property[i].limit;
 
         }
     }
@@ -377,17 +377,17 @@ public class VehicleSelection : MonoBehaviour
     /// </summary>
     public void ButtonSetting(int index)
     {
-        object[] temp;
+        object[] assets;
         if (index == 1)
         {
             // Customization
             ButtonUnpressed(selectionUI.customization_buttons);   // Customization Buttons
 
 
-            temp = Vehicles.instance.vehicleInfos[current_vehicle].customizations;
+            assets = Vehicles.instance.vehicleInfos[current_vehicle].customizations;
             
 
-            ButtonInfoSet(selectionUI.customization_buttons, temp, "Customization", "Texture");        
+            ButtonInfoSet(selectionUI.customization_buttons, assets, "Customization", "Texture");        
 
             // Material & Texture - Customization
             TextureSelect(Vehicles.instance.CurrentTexture(current_vehicle));
@@ -398,9 +398,9 @@ public class VehicleSelection : MonoBehaviour
             // Engine
             ButtonUnpressed(selectionUI.engine_buttons);    // Engine Buttons
 
-            temp = Vehicles.instance.vehicleInfos[current_vehicle].engine;      
+            assets = Vehicles.instance.vehicleInfos[current_vehicle].engine;      
 
-            ButtonInfoSet(selectionUI.engine_buttons, temp, "Engine", "Engine");         
+            ButtonInfoSet(selectionUI.engine_buttons, assets, "Engine", "Engine");         
 
             // Make Change
             int engine_index = Vehicles.instance.CurrentEngine(current_vehicle);
@@ -418,14 +418,14 @@ public class VehicleSelection : MonoBehaviour
             ButtonUnpressed(selectionUI.wheel_buttons);  // Wheel, Accessories
 
             // Accessories
-            temp = Vehicles.instance.vehicleInfos[current_vehicle].accessories;
+            assets = Vehicles.instance.vehicleInfos[current_vehicle].accessories;
 
-            ButtonInfoSet(selectionUI.accessories_buttons, temp, "Accessories", "Accessories");
+            ButtonInfoSet(selectionUI.accessories_buttons, assets, "Accessories", "Accessories");
 
             // Wheel
-            temp = Vehicles.instance.vehicleInfos[current_vehicle].wheels;
+            assets = Vehicles.instance.vehicleInfos[current_vehicle].wheels;
 
-            ButtonInfoSet(selectionUI.wheel_buttons, temp, "WheelRim", "Wheel");
+            ButtonInfoSet(selectionUI.wheel_buttons, assets, "WheelRim", "Wheel");
             // Changes
             int wheel_index = Vehicles.instance.CurrentWheel(current_vehicle);
             if (wheel_index != -1)
@@ -578,10 +578,10 @@ public class VehicleSelection : MonoBehaviour
     {
         // Saved install key, for example "Vehicle2CurrentWheel". PlayerPrefs.GetInt returns 0 for
         // a missing key, so a never-saved choice reads as index 0, not -1.
-        int value_ = PlayerPrefs.GetInt("Vehicle" + current_vehicle + pref_name);   // Check index is null or not and apply accordingly
-        if (value_ != -1)
+        int installed_index = PlayerPrefs.GetInt("Vehicle" + current_vehicle + pref_name);   // Check index is null or not and apply accordingly
+        if (installed_index != -1)
         {
-            buttonUIs[value_].installed_text.SetActive(false);
+            buttonUIs[installed_index].installed_text.SetActive(false);
         }
 
         PlayerPrefs.SetInt("Vehicle" + current_vehicle + pref_name, value);

@@ -65,15 +65,15 @@ public class Vehicles : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the truck at temp active to value2 and every other truck to value.
+    /// Sets the truck at vehicle_index active to vehicle_active and every other truck to value.
     /// </summary>
-    public void VehicleStatus(bool value, int temp, bool value2)
+    public void VehicleStatus(bool value, int vehicle_index, bool vehicle_active)
     {
         for (int index = 0; index < vehicleInfos.Length; index++)
         {
-            if (temp == index)
+            if (vehicle_index == index)
             {
-                vehicleInfos[index].vehicle.SetActive(value2);
+                vehicleInfos[index].vehicle.SetActive(vehicle_active);
             }
             else
             {
@@ -116,15 +116,15 @@ public class Vehicles : MonoBehaviour
     {
         for (int index = 0; index < vehicleInfos[current_vehicle].wheels.Length; index++)
         {
-            for (int index3 = 0; index3 < vehicleInfos[current_vehicle].wheels[index].rim.Length; index3++)
+            for (int rim_index = 0; rim_index < vehicleInfos[current_vehicle].wheels[index].rim.Length; rim_index++)
             {
                 if (index == value)
                 {
-                    vehicleInfos[current_vehicle].wheels[index].rim[index3].SetActive(true);
+                    vehicleInfos[current_vehicle].wheels[index].rim[rim_index].SetActive(true);
                 }
                 else
                 {
-                    vehicleInfos[current_vehicle].wheels[index].rim[index3].SetActive(false);
+                    vehicleInfos[current_vehicle].wheels[index].rim[rim_index].SetActive(false);
                 }
             }
         }
