@@ -62,7 +62,7 @@ static partial class Scenes
         Build.Add<Image>("Fill0", attach);
         Build.Add<Image>("Fill1", attach);
         ui.attach_trailer = (RectTransform)attach.transform;
-        ui.prompts = new[] { new Prompt { prompt_type = PromotType.MapTarget, ui_element = map_target, active_time = 3f }, new Prompt { prompt_type = PromotType.Trailer, ui_element = attach } };
+        ui.prompts = new[] { new Prompt { prompt_type = PromptType.MapTarget, ui_element = map_target, active_time = 3f }, new Prompt { prompt_type = PromptType.Trailer, ui_element = attach } };
         ui.map = Build.Obj("Map", canvas, false, typeof(RectTransform));
         ui.map_panel = (RectTransform)ui.map.transform;
         ui.vehicle_info_panel = (RectTransform)Build.Obj("VehicleInfo", hud, true, typeof(RectTransform)).transform;

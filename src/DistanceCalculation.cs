@@ -35,7 +35,7 @@ public class DistanceCalculation : MonoBehaviour
 
         if (distance <= attach_distance)
         {
-            GamePlayInfo.instance.ui_manager.Prompt(PromotType.Trailer, false);
+            GamePlayInfo.instance.ui_manager.Prompt(PromptType.Trailer, false);
             GamePlayInfo.instance.vehicle_setting.TrailerValuesSet();
         }
     }

@@ -39,7 +39,7 @@ public class MainMenu : MonoBehaviour {
 
 	void Start () {
 
-        ActiveDialoue(DialogueType.MainMenu);
+        ActiveDialogue(DialogueType.MainMenu);
 
         SoundManager.instance.BackGroundMusicChange(0);
 
@@ -58,7 +58,7 @@ public class MainMenu : MonoBehaviour {
 
         if(name == "Exit")
         {
-            ActiveDialoue(DialogueType.Exit);
+            ActiveDialogue(DialogueType.Exit);
             logo.SetActive(false);
         }
 
@@ -74,18 +74,18 @@ public class MainMenu : MonoBehaviour {
 
         else if(name == "ExitClose")
         {
-            ActiveDialoue(DialogueType.MainMenu);
+            ActiveDialogue(DialogueType.MainMenu);
             logo.SetActive(true);
         }
 
         else if(name == "SettingClose")
         {
-            ActiveDialoue(DialogueType.MainMenu);
+            ActiveDialogue(DialogueType.MainMenu);
         }
 
         else if(name == "Setting")
         {
-            ActiveDialoue(DialogueType.Setting);
+            ActiveDialogue(DialogueType.Setting);
         }
 
         else if(name == "MoreApp")
@@ -105,7 +105,7 @@ public class MainMenu : MonoBehaviour {
     }
 
 
-    public void ActiveDialoue(DialogueType type)
+    public void ActiveDialogue(DialogueType type)
     {
         for(int i = 0; i < dialogues.Length;i++)
         {

@@ -14,7 +14,7 @@ public class ParkingHandling : MonoBehaviour
         // target 1.
         int target_map = (int)parking_type + 1;
         GamePlayInfo.instance.ui_manager.MapTargetUpdate(target_map);
-        GamePlayInfo.instance.ui_manager.Prompt(PromotType.MapTarget, true);
+        GamePlayInfo.instance.ui_manager.Prompt(PromptType.MapTarget, true);
     }
     void OnTriggerStay(Collider other){
         // Both speed and the two yaw checks are symmetric windows: truck speed within ±speed, and

@@ -295,7 +295,7 @@ public class UIManager : MonoBehaviour
     /// A prompt with a positive active_time hides itself after that many seconds when shown; zero
     /// or less keeps it until hidden explicitly.
     /// </summary>
-    public void Prompt(PromotType type, bool value)
+    public void Prompt(PromptType type, bool value)
     {
         for (int index = 0; index < prompts.Length; index++)
         {
@@ -313,7 +313,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    IEnumerator WaitForDelay(float delay, PromotType type, bool value)
+    IEnumerator WaitForDelay(float delay, PromptType type, bool value)
     {
         yield return new WaitForSeconds(delay);
         Prompt(type, value);
@@ -437,7 +437,7 @@ public class UIManager : MonoBehaviour
         yield return new WaitForSeconds(1f);
         Dialogue(DialogueType.GamePlayUI, true);
         GamePlayInfo.instance.vehicle_setting.ResumeVehicle();
-        Prompt(PromotType.MapTarget, true);
+        Prompt(PromptType.MapTarget, true);
         MapTargetUpdate(0);
     }
 
@@ -653,7 +653,7 @@ public enum RewardedVideo
 }
 
 // Trailer is the trailer distance prompt, prompts[1].
-public enum PromotType
+public enum PromptType
 {
     MapTarget,
     Trailer
@@ -685,7 +685,7 @@ public class MusicSoundStates
 [System.Serializable]
 public class Prompt
 {
-    public PromotType prompt_type;
+    public PromptType prompt_type;
     public GameObject ui_element;
     public float active_time;
     public Coroutine timer;
