@@ -43,9 +43,7 @@ public class JobHandling : MonoBehaviour {
 
                 btn.onClick.AddListener(() => {
 
-                    int number = System.Convert.ToInt32(btn.name); // converting the name value to int because we named it with int in the previous step
-
-                    ItemActivate(number); 
+                    ItemActivate(System.Convert.ToInt32(btn.name)); // converting the name value to int because we named it with int in the previous step
 
                 }); 
 

@@ -110,7 +110,7 @@ public class LevelSelection : MonoBehaviour {
         selected_level = value;
         frame.SetActive(true);
 
-        frame.transform.localPosition = new Vector3(levels[value].frame_position.x, levels[value].frame_position.y, levels[value].frame_position.z);
+        frame.transform.localPosition = levels[value].frame_position;
         
 
         frame_ui.level_image.sprite = levels[value].level_sprite;

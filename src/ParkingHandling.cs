@@ -12,8 +12,7 @@ public class ParkingHandling : MonoBehaviour
     void Start(){
         // The map target number is the enum value plus one, so the first ParkingType maps to
         // target 1.
-        int target_map = (int)parking_type + 1;
-        GamePlayInfo.instance.ui_manager.MapTargetUpdate(target_map);
+        GamePlayInfo.instance.ui_manager.MapTargetUpdate((int)parking_type + 1);
         GamePlayInfo.instance.ui_manager.Prompt(PromptType.MapTarget, true);
     }
     void OnTriggerStay(Collider other){

@@ -15,7 +15,7 @@ public class RandomIconsHandling : MonoBehaviour {
 
     private void Awake()
     {
-        button_parent.transform.GetComponent<Icons>().random_icons = GetComponent<RandomIconsHandling>();
+        button_parent.transform.GetComponent<Icons>().random_icons = this;
         icon_positions = new Image[button_parent.transform.childCount];
         anim = new Animation[icon_positions.Length];
 
@@ -66,8 +66,7 @@ public class RandomIconsHandling : MonoBehaviour {
         {
             link_index[i] = DuplicationCheck(i);//get a non-duplicated icon index
 
-            int index = link_index[i];//assigend the icon positions with new icons
-            icon_positions[i].sprite = icon_info[index].icon;
+            icon_positions[i].sprite = icon_info[link_index[i]].icon;//assign the new icons to the icon positions
             anim[i].Play();
         }
         // Each update schedules the next, cycling icons every 5 seconds until StopAllCoroutines.
@@ -106,8 +105,7 @@ public class RandomIconsHandling : MonoBehaviour {
 
     public void GameLinks(int index)//when click the game icons
     {
-        int i = link_index[index];
-        Application.OpenURL(icon_info[i].link);
+        Application.OpenURL(icon_info[link_index[index]].link);
     }
 }
 

@@ -306,7 +306,7 @@ public class StoreManager : MonoBehaviour
     {
         // Levels count as all unlocked when LevelRange equals total_levels, which PopUpsSetting
         // checks.
-        DataStorage.instance.LevelRange = (int)DataStorage.instance.total_levels;
+        DataStorage.instance.LevelRange = DataStorage.instance.total_levels;
     }
 
     void UnlockAllTruck()
@@ -394,7 +394,7 @@ public class StoreManager : MonoBehaviour
     {
         if (GameObject.Find("EventHandling").GetComponent<VehicleSelection>() != null)
         {
-            GameObject.Find("EventHandling").GetComponent<VehicleSelection>().UpdateTotalEarning((int)50000, ArithmeticOperators.Add);
+            GameObject.Find("EventHandling").GetComponent<VehicleSelection>().UpdateTotalEarning(50000, ArithmeticOperators.Add);
         }
         else
         {

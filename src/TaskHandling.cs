@@ -11,7 +11,7 @@ public class TaskHandling : MonoBehaviour {
 	void Start () {
 
 
-        GamePlayInfo.instance.task_handling = transform.GetComponent<TaskHandling>();
+        GamePlayInfo.instance.task_handling = this;
 
 	}
 	

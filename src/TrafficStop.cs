@@ -13,7 +13,7 @@ public class TrafficStop : MonoBehaviour
 		this.move = base.GetComponent<navMove>();
 		this.audio_source = base.GetComponent<AudioSource>();
 		this.starting_point = this.move.startPoint;
-		this.starting_pos = new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z);
+		this.starting_pos = base.transform.position;
 		this.starting_rot = base.transform.rotation;
 		base.GetComponent<NavMeshAgent>().speed = 8f;
 		this.first_time = true;
@@ -23,7 +23,7 @@ public class TrafficStop : MonoBehaviour
 	{
 		if (this.first_time)
 		{
-			base.transform.position = new Vector3(this.starting_pos.x, this.starting_pos.y, this.starting_pos.z);
+			base.transform.position = this.starting_pos;
 			base.transform.rotation = this.starting_rot;
 			// A car that would reappear within 14 units of the truck is turned off again instead
 			// of spawning on top of it.

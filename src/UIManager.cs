@@ -521,7 +521,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void FuelNeedle(float value)
     {
-        needle.rotation = Quaternion.Euler(new Vector3(0, 0, value));
+        needle.rotation = Quaternion.Euler(0, 0, value);
     }
     public void RefillFuel(string value)
     {
