@@ -35,8 +35,8 @@ public class ModeHandling : MonoBehaviour
         {
             current_index = (WeatherType)index;
 
-            // Indices 2 and 4 are the only modes that can be locked behind a video.
-            if (index == 2 || index == 4)
+            // Night and Rainy are the only modes that can be locked behind a video.
+            if (current_index == WeatherType.Night || current_index == WeatherType.Rainy)
             {
                 if (GamePlayInfo.instance.ui_manager.IsWeatherLock(index))
                 {
@@ -157,12 +157,12 @@ public class ModeHandling : MonoBehaviour
             // Rain music wins over every sky choice.
             SoundManager.instance.BackGroundMusicChange(6);
         }
-        else if (type == WeatherType.Day && !rain_particles_state || type == WeatherType.Dry && previous_index == 1)
+        else if (type == WeatherType.Day && !rain_particles_state || type == WeatherType.Dry && previous_index == (int)WeatherType.Day)
         {
             SoundManager.instance.BackGroundMusicChange(4);
         }
 
-        else if(type == WeatherType.Night && !rain_particles_state || type == WeatherType.Dry && previous_index == 2)
+        else if(type == WeatherType.Night && !rain_particles_state || type == WeatherType.Dry && previous_index == (int)WeatherType.Night)
         {
             SoundManager.instance.BackGroundMusicChange(5);
         }

@@ -100,12 +100,12 @@ public class VehicleSetting : MonoBehaviour
     }
 
     /// <summary>
-    /// Values below 4 are loose loads: the rod is shown and the item is unparented. 4 and above
-    /// retexture the container. back_part_luggage needs an entry for value.
+    /// Values below Container are loose loads: the rod is shown and the item is unparented.
+    /// Container and above retexture the container. back_part_luggage needs an entry for value.
     /// </summary>
     public void BackPartLuggageSet(int value)
     {
-        if (value < 4)
+        if (value < (int)DeliveryItems.Container)
         {
             back_part_rod.SetActive(true); 
 
