@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The gameplay scene's jobs, J6 to J12 and J15, played through the example's host.
+/// The gameplay scene's jobs, played through the example's host.
 /// </summary>
 public class GameplayTests
 {
